@@ -1,0 +1,91 @@
+using UnityEngine;
+using System.Collections;
+
+public class trainLights : MonoBehaviour {
+
+	public GameObject[] Lights;
+	public float WaitValue;
+	public bool random;
+
+	int temp;
+	int i;
+	bool[] LightActive = new bool[5];
+	bool Switch = true;
+
+	void Start () 
+	{
+		for (int a = 0; a < Lights.Length; a++)
+		{
+			LightActive [a] = false;
+		}
+
+		if (random)
+		{
+			StartCoroutine (RandomLight ());
+		} 
+		else
+		{
+			StartCoroutine (SequentialLight ());	
+		}
+	}
+	
+	void Update () {
+	
+	}
+
+	public IEnumerator SequentialLight()
+	{
+		while (true) 
+		{
+			Lights [i % Lights.Length].SetActive (true);
+			// (i + Length - 1) % Length is the previous index without going negative; with 4
+			// lights and i = 0, light 3 turns off.
+			Lights [(i + (Lights.Length - 1)) % Lights.Length].SetActive (false);
+			i++;
+
+			yield return new WaitForSeconds (WaitValue);
+		}
+	}
+
+	public IEnumerator RandomLight()
+	{
+		while (true) 
+		{
+			temp = Random.Range (0, 100);
+
+			if (temp > 30 && !LightActive [i % Lights.Length])
+			{
+				Lights [i % Lights.Length].SetActive (true);
+			}
+			else {
+				Lights [i % Lights.Length].SetActive (false);
+			}
+
+			// All flags flip together, so every other step switches the chosen light off whatever
+			// temp is.
+			for (int j = 0; j < LightActive.Length; j++)
+			{
+				LightActive [j] = !LightActive [j];
+			}
+
+			i++;
+
+			yield return new WaitForSeconds (WaitValue);
+		}	
+	}
+
+	public IEnumerator SwitchLights()
+	{
+		while (true)
+		{
+			Switch = !Switch;
+
+			for (int i = 0; i < Lights.Length; i++)
+			{
+				Lights [i].SetActive (Switch);
+			}
+
+			yield return new WaitForSeconds (WaitValue);
+		}
+	}
+}
