@@ -68,6 +68,7 @@ public class InAppHandler : MonoBehaviour {
 	
 	void OnEnable()
 	{
+		AdStatusRecieved += AdStatus;
 		#if UNITY_ANDROID
 
 				GoogleIABManager.billingSupportedEvent += billingSupportedEvent;
@@ -89,6 +90,7 @@ public class InAppHandler : MonoBehaviour {
 	}
 	void OnDisable()
 	{
+		AdStatusRecieved -= AdStatus;
 		GoogleIABManager.billingSupportedEvent -= billingSupportedEvent;
 		GoogleIABManager.billingNotSupportedEvent -= billingNotSupportedEvent;
 		GoogleIABManager.queryInventorySucceededEvent -= queryInventorySucceededEvent;
@@ -157,7 +159,7 @@ public class InAppHandler : MonoBehaviour {
 		Prime31.Utils.logObject( purchases );
 		Prime31.Utils.logObject( skus );
 		for (int i = 0; i < skus.Count; i++) {
-			Constants.InApp_PriceList.Add(skus[i].productId,skus[i].price);
+			Constants.InApp_PriceList[skus[i].productId]=skus[i].price;
 			Debug.LogError(" InAppHandler :InAPPGw ..."+skus[i].productId+" _____ "+skus[i].price);
 		}
 		for (int i = 0; i < purchases.Count; i++) {

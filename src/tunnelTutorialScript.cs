@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class tunnelTutorialScript : MonoBehaviour {
+
+	public void tutorialComplete()
+	{
+		gameObject.SetActive (false);
+	}
+}
