@@ -109,8 +109,8 @@ public static class Scenes {
 		santa.anim = santa.gameObject.AddComponent<Animator> ();
 		santa.RandomPosition = new[] { new Vector3 (0.5f, 0, 0), new Vector3 (0, 0, 0.5f), new Vector3 (-0.5f, 0, 0) }
 			.Select (p => { Transform t = new GameObject ("SantaPosition").transform; t.localPosition = p; return t; }).ToArray ();
-		Lights ("SequentialLights", false);
-		Lights ("RandomLights", true);
+		Lights ("SequentialLights", false, 4);
+		Lights ("RandomLights", true, 6);
 	}
 
 	static T Add<T> (string name) where T : Component, new()
@@ -141,11 +141,11 @@ public static class Scenes {
 		return panel;
 	}
 
-	static void Lights (string name, bool random)
+	static void Lights (string name, bool random, int count)
 	{
 		trainLights lights = Add<trainLights> (name);
 		lights.random = random;
 		lights.WaitValue = 0.5f;
-		lights.Lights = Enumerable.Range (1, 4).Select (i => Hidden (name + i)).ToArray ();
+		lights.Lights = Enumerable.Range (1, count).Select (i => Hidden (name + i)).ToArray ();
 	}
 }

@@ -9,11 +9,12 @@ public class trainLights : MonoBehaviour {
 
 	int temp;
 	int i;
-	bool[] LightActive = new bool[5];
+	bool[] LightActive;
 	bool Switch = true;
 
 	void Start () 
 	{
+		LightActive = new bool[Lights.Length];
 		for (int a = 0; a < Lights.Length; a++)
 		{
 			LightActive [a] = false;

@@ -66,16 +66,16 @@ public class SceneryTests : LevelTest {
 	public void RandomLightsLightOnlyTheLampsOfUnflippedSteps ()
 	{
 		Scenes.Start ();
-		bool[] everLit = new bool[4];
+		bool[] everLit = new bool[6];
 		for (int step = 0; step < 40; step++) {
 			everLit = everLit.Zip (Lamps ("RandomLights"), (a, b) => a || b).ToArray ();
 			Scenes.Play (0.5f);
 		}
-		Assert.Equal (new[] { true, false, true, false }, everLit);
+		Assert.Equal (new[] { true, false, true, false, true, false }, everLit);
 	}
 
 	static bool[] Lamps (string name)
 	{
-		return Enumerable.Range (1, 4).Select (i => Find (name + i).activeSelf).ToArray ();
+		return Find (name).GetComponent<trainLights> ().Lights.Select (l => l.activeSelf).ToArray ();
 	}
 }
