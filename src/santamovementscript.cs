@@ -8,7 +8,7 @@ public class santamovementscript : MonoBehaviour {
 	float Distance;
 	public Animator anim;
 	private Vector3 angle;
-	bool Flags = true;
+	bool canAct = true;
 
 	void Start ()
 	{
@@ -20,25 +20,24 @@ public class santamovementscript : MonoBehaviour {
 	{
 		Distance = Vector3.Distance (transform.position, Target.position);
 
-		// Flags stays false until the coroutine ends, so only one pause runs per arrival.
-		if (Distance <= 1 && Flags)
+		// canAct stays false until the coroutine ends, so only one pause runs per arrival.
+		if (Distance <= 1 && canAct)
 		{
 			StartCoroutine (PickRandomTarget ());
-			Flags = false;
+			canAct = false;
 		}
 	}
 
 	public IEnumerator PickRandomTarget()
 	{
-		// Int Random.Range excludes its maximum, so Temp is 1 to RandomPosition.Length; 0 is the
+		// Int Random.Range excludes its maximum, so the action is 1 to RandomPosition.Length; 0 is the
 		// idle reset.
-		int Temp = Random.Range (1, RandomPosition.Length + 1);
-		anim.SetInteger ("Action", Temp);
+		anim.SetInteger ("Action", Random.Range (1, RandomPosition.Length + 1));
 		yield return new WaitForSeconds (2.0f);
 
 		Target = RandomPosition [Random.Range (0, RandomPosition.Length)];
 		transform.LookAt (Target.position);
 		anim.SetInteger ("Action", 0);
-		Flags = true;
+		canAct = true;
 	}
 }
