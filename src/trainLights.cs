@@ -7,8 +7,8 @@ public class trainLights : MonoBehaviour {
 	public float WaitValue;
 	public bool random;
 
-	int temp;
-	int i;
+	int roll;
+	int step;
 	bool[] LightActive;
 	bool Switch = true;
 
@@ -38,11 +38,11 @@ public class trainLights : MonoBehaviour {
 	{
 		while (true) 
 		{
-			Lights [i % Lights.Length].SetActive (true);
-			// (i + Length - 1) % Length is the previous index without going negative; with 4
-			// lights and i = 0, light 3 turns off.
-			Lights [(i + (Lights.Length - 1)) % Lights.Length].SetActive (false);
-			i++;
+			Lights [step % Lights.Length].SetActive (true);
+			// (step + Length - 1) % Length is the previous index without going negative; with 4
+			// lights and step = 0, light 3 turns off.
+			Lights [(step + (Lights.Length - 1)) % Lights.Length].SetActive (false);
+			step++;
 
 			yield return new WaitForSeconds (WaitValue);
 		}
@@ -52,24 +52,24 @@ public class trainLights : MonoBehaviour {
 	{
 		while (true) 
 		{
-			temp = Random.Range (0, 100);
+			roll = Random.Range (0, 100);
 
-			if (temp > 30 && !LightActive [i % Lights.Length])
+			if (roll > 30 && !LightActive [step % Lights.Length])
 			{
-				Lights [i % Lights.Length].SetActive (true);
+				Lights [step % Lights.Length].SetActive (true);
 			}
 			else {
-				Lights [i % Lights.Length].SetActive (false);
+				Lights [step % Lights.Length].SetActive (false);
 			}
 
 			// All flags flip together, so every other step switches the chosen light off whatever
-			// temp is.
+			// roll is.
 			for (int j = 0; j < LightActive.Length; j++)
 			{
 				LightActive [j] = !LightActive [j];
 			}
 
-			i++;
+			step++;
 
 			yield return new WaitForSeconds (WaitValue);
 		}	
