@@ -83,7 +83,7 @@ public class Hud : MonoBehaviour {
 			item.text=lv.ToString();
 		}
 		// Estimated time lets the bar animate even when timeScale is 0 during a pause.
-		LeanTween.scale (levelBar, new Vector3 ((float)num / (float)deno, 1, 1), 0.75f).setUseEstimatedTime (true);
+		LeanTween.scale (levelBar, new Vector3 ((float)num / deno, 1, 1), 0.75f).setUseEstimatedTime (true);
 	}
 	/// <summary>
 	/// The subscription is paired with OnDisable, so the static event does not keep calling a
@@ -97,9 +97,9 @@ public class Hud : MonoBehaviour {
 	{
 		InAppHandler.CashPurchased-=updateCash;
 	}
-	void updateCash(int c)
+	void updateCash(int amount)
 	{
-		MonoBehaviour.print ("cash bought"+c);
+		MonoBehaviour.print ("cash bought"+amount);
 		UpdateCash ();
 	}
 	void UpdateEnergyBarForce()
