@@ -4,10 +4,6 @@ public class RateUsScript : MonoBehaviour
 {
     public AnimateTweenUsingPositionArray self;
 
-    public RateUsScript()
-    {
-    }
-
     public void OnYes()
     {
         Application.OpenURL("market://details?id=com.example.app");
